@@ -482,10 +482,9 @@ namespace CG.BLL
         /// <returns>transitinfo</returns>
 		public transitinfo insapplist(string appid,string project,double number,double price,string unit,string user)
 		{
-            // Line total is quantity times unit price rounded to 2 decimals, e.g. 3 × 12.345 =
-            // 37.035, stored as 37.04 or 37.03 depending on double representation and banker's
-            // rounding.
-            double totalprice = Math.Round(number * price,2);
+            // Line total is quantity times unit price rounded half away from zero to 2 decimals,
+            // e.g. 1 × 2.125 = 2.13.
+            double totalprice = Math.Round(number * price,2, MidpointRounding.AwayFromZero);
             trinfo = cg_applistDAO.insapplist(appid, project, number, price, unit, totalprice, user);
             return trinfo;
         }
@@ -536,9 +535,7 @@ namespace CG.BLL
         /// <returns>transitinfo</returns>
         public transitinfo updatefact(string strId, string factproject, double factnumber, double factprice, string factunit, string state)
         {
-            // Math.Round uses banker's rounding by default, so exact .xx5 midpoints round to the
-            // even digit rather than always up.
-            double factTotal = Math.Round(factnumber * factprice, 2);//四舍五入保留2位小数
+            double factTotal = Math.Round(factnumber * factprice, 2, MidpointRounding.AwayFromZero);//四舍五入保留2位小数
             trinfo = cg_applistDAO.updatefact(strId, factproject, factnumber, factprice, factunit, factTotal, state);
             return trinfo;
         }

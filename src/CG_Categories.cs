@@ -50,9 +50,7 @@ namespace CG.BLL
                 for (int i = 0; i < dsinfo.ds.Tables[0].Rows.Count; i++)
                 {
                     category[i] = dsinfo.ds.Tables[0].Rows[i]["categories"].ToString();
-                    // Both arrays are filled from the same "categories" column, so a match leaves
-                    // the cell value unchanged; only the "all" rule really changes anything.
-                    categoryEn[i] = dsinfo.ds.Tables[0].Rows[i]["categories"].ToString();
+                    categoryEn[i] = dsinfo.ds.Tables[0].Rows[i]["categoriesen"].ToString();
                 }
                 for (int i1 = 0; i1 < ds.Tables[0].Rows.Count; i1++)
                 {
