@@ -319,19 +319,20 @@ namespace CG.BLL
         /// <returns>transitinfo</returns>
         public transitinfo updateAppcheck(string strIouid, string strChecker, string strCheckdecided, string strChecknote, string strRole, string strDepartment)
         {
+            //查询角色信息 角色按照部门存放 按照角色和部门查询。没有审核权限时不保存审核结果
+            dsinfo = cgPermissionDAO.selectPermission_staff(strChecker, strRole, strDepartment);
+            if (dsinfo.strException != null || dsinfo.ds.Tables[0].Rows.Count == 0)
+            {
+                trinfo = new transitinfo();
+                trinfo.strException = dsinfo.strException ?? "没有审核权限。";
+                return trinfo;
+            }
+
             //更新审核表
             trinfo = checkDAO.updateCheck(strIouid, strChecker, strCheckdecided, strChecknote);
             // Stops before touching pending approvals if the checker's own decision was not saved.
             if (trinfo.strException != null)
             {
-                return trinfo;
-            }
-
-            //查询角色信息 角色按照部门存放 按照角色和部门查询。
-            dsinfo = cgPermissionDAO.selectPermission_staff(strChecker, strRole, strDepartment);
-            if (dsinfo.strException != null)
-            {
-                trinfo.strException = dsinfo.strException;
                 return trinfo;
             }
             //删除>=本级别但是没有审核的信息
@@ -414,8 +415,6 @@ namespace CG.BLL
                 trinfo.strException = dsinfo.strException;
                 return trinfo;
             }
-            // An unknown application number falls through and returns the trinfo left from the
-            // previous call.
             if (dsinfo.ds.Tables[0].Rows.Count > 0)
             {
                 string Department = dsinfo.ds.Tables[0].Rows[0]["department"].ToString();
@@ -442,11 +441,21 @@ namespace CG.BLL
                     //循环产生审核
                     for (int i = 0; i < dsinfo.ds.Tables[0].Rows.Count; i++)
                     {
-                        // One pending approval row per approver with blank decision and note; the
-                        // return value of each insert is not checked.
-                        checkDAO.insCheck("申请", strIouid, dsinfo.ds.Tables[0].Rows[i]["staffid"].ToString(), dsinfo.ds.Tables[0].Rows[i]["staff"].ToString(), dsinfo.ds.Tables[0].Rows[i]["rank"].ToString(), "", "");
+                        // One pending approval row per approver with blank decision and note; a
+                        // failed insert is returned at once.
+                        trinfo = checkDAO.insCheck("申请", strIouid, dsinfo.ds.Tables[0].Rows[i]["staffid"].ToString(), dsinfo.ds.Tables[0].Rows[i]["staff"].ToString(), dsinfo.ds.Tables[0].Rows[i]["rank"].ToString(), "", "");
+                        if (trinfo.strException != null)
+                        {
+                            return trinfo;
+                        }
                     }
                 }
+            }
+            else
+            {
+                //没有此申请单
+                trinfo = new transitinfo();
+                trinfo.strException = "没有此申请单。";
             }
             return trinfo;
         }

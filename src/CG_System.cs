@@ -56,9 +56,12 @@ namespace CG.BLL
             return dsinfo;
         }
 
-        //编号生成
+        //编号生成 读取和回写在同一把锁内，并发请求不会取到同一编号
+        static readonly object cgidLock = new object();
         public string getCgid()
         {
+            lock (cgidLock)
+            {
             // Default when there is no stored number, it is malformed, or it is from an earlier
             // day: counter restarts at 0001 for today.
             string cgid = "cg-"+DateTime.Now.ToString("yyyy-MM-dd") + "-0001";
@@ -97,6 +100,7 @@ namespace CG.BLL
                 cg_systemDAO.ins(cgid);
             }
             return cgid;
+            }
         }
 
         //部门主管设置

@@ -167,8 +167,12 @@ namespace CG.BLL
                     for (int i = 0; i < dsinfo.ds.Tables[0].Rows.Count; i++)
                     {
                         // Approval rows are written before the contract update; if that update
-                        // fails, they remain.
-                        checkDAO.insCheck("合同", strConid, dsinfo.ds.Tables[0].Rows[i]["staffid"].ToString(), dsinfo.ds.Tables[0].Rows[i]["staff"].ToString(), dsinfo.ds.Tables[0].Rows[i]["rank"].ToString(), "", "");
+                        // fails, they remain. A failed insert stops before the contract goes to review.
+                        trinfo = checkDAO.insCheck("合同", strConid, dsinfo.ds.Tables[0].Rows[i]["staffid"].ToString(), dsinfo.ds.Tables[0].Rows[i]["staff"].ToString(), dsinfo.ds.Tables[0].Rows[i]["rank"].ToString(), "", "");
+                        if (trinfo.strException != null)
+                        {
+                            return trinfo;
+                        }
                     }
                 }
                 else
@@ -280,18 +284,19 @@ namespace CG.BLL
         /// <returns>transitinfo</returns>
         public transitinfo updatecheck(string strIouid, string strChecker, string strCheckdecided, string strChecknote,string strRole,string strDepartment)
         {
+            //查询角色信息 角色按照部门存放 按照角色和部门查询。没有审核权限时不保存审核结果
+            dsinfo = cgPermissionDAO.selectPermission_staff(strChecker, strRole, strDepartment);
+            if (dsinfo.strException != null || dsinfo.ds.Tables[0].Rows.Count == 0)
+            {
+                trinfo = new transitinfo();
+                trinfo.strException = dsinfo.strException ?? "没有审核权限。";
+                return trinfo;
+            }
+
             //更新审核表
             trinfo = checkDAO.updateCheck(strIouid, strChecker, strCheckdecided, strChecknote);
             if (trinfo.strException != null)
             {
-                return trinfo;
-            }
-
-            //查询角色信息 角色按照部门存放 按照角色和部门查询。
-            dsinfo = cgPermissionDAO.selectPermission_staff(strChecker, strRole, strDepartment);
-            if (dsinfo.strException != null)
-            {
-                trinfo.strException = dsinfo.strException;
                 return trinfo;
             }
             //删除>=本级别但是没有审核的信息

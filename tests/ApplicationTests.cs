@@ -93,6 +93,8 @@ namespace CG.Tests
             Assert.Empty(Rows(check.selectCheck(b, R)));
             app.updateapplication("cg-none", 70.0);
             Assert.Equal(2, Count("select count(*) from cg_check"));
+            new LS.DAL_SQL.ls_install().delTable("cg_check");
+            Assert.NotNull(app.updateapplication(New("s43", "D4"), 50.0).strException);
         }
 
         [Fact]
@@ -124,6 +126,7 @@ namespace CG.Tests
             Assert.Equal(new[] { "c72", "c71", "c73" }, Col(check.selectCheck(a, R), "checker"));
             Assert.Equal(new[] { "c71", "c73", "c72" }, Col(check.selectCheck_iouid(a, R), "checker"));
             Assert.False(check.permitcheckstate(a, R, "c79", "D9"));
+            Assert.NotNull(app.updateAppcheck(a, "c72", "ok", "", R, "DX").strException);
             app.updateAppcheck(a, "c71", "no", "", R, "D9");
             Assert.Equal(new[] { "no" }, Col(check.selectCheck(a, R), "checkdecided"));
             Assert.Equal(3, Rows(check.selectCheck(b, R)).Count);

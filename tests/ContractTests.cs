@@ -101,7 +101,7 @@ namespace CG.Tests
         }
 
         [Fact]
-        public void Submit_NoApproverOfDepartmentRefusedSavingNeedsNone()
+        public void Submit_NoApproverOfDepartmentOrFailedApprovalRefusedSavingNeedsNone()
         {
             Approvers("信息部");
             string c = NewContract("cg-2025-04-02-0001", "财务部");
@@ -110,6 +110,10 @@ namespace CG.Tests
             Assert.Null(Save(c, "财务部", "暂存").strException);
             Assert.Equal("服务器采购", Rows(con.selectContract(c))[0]["conname"]);
             Assert.Empty(Rows(check.selectCheck(c, "合同")));
+            new LS.DAL_SQL.ls_install().delTable("cg_check");
+            string d = NewContract("cg-2025-04-02-0002", "信息部");
+            Assert.NotNull(Save(d, "信息部", "待审核").strException);
+            Assert.Equal("未提交", Rows(con.selectContract(d))[0]["state"]);
         }
 
         [Fact]
@@ -137,6 +141,7 @@ namespace CG.Tests
             Approvers("信息部");
             string c = NewContract("cg-2025-04-04-0001", "信息部");
             Save(c, "信息部", "待审核");
+            Assert.NotNull(con.updatecheck(c, "k2", "审核通过", "", "合同", "财务部").strException);
             con.updatecheck(c, "k1", "审核通过", "急", "合同", "信息部");
             Assert.Equal("审核通过", Rows(con.selectContract(c))[0]["state"]);
             Assert.Equal(new[] { "k1" }, Col(check.selectCheck(c, "合同"), "checker"));

@@ -45,6 +45,9 @@ namespace CG.Tests
             Assert.Equal(today + "-0042", system.getCgid());
             new cg_systemDAO().updat("cg-2000-01-01-0041");
             Assert.Equal(today + "-0001", system.getCgid());
+            string[] ids = new string[40];
+            System.Threading.Tasks.Parallel.For(0, ids.Length, i => ids[i] = new CG_Application().insapplication("s" + i, "n", "D", "t", "").strTable);
+            Assert.Equal(ids.Length, ids.Distinct().Count());
         }
 
         [Fact]
