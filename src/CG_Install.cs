@@ -27,9 +27,9 @@ namespace CG.BLL
         private transitinfo trinfo = new transitinfo();
         private ls_publicclass publicDAO = new ls_publicclass();
 
-        ///  
+        /// <summary>
         /// 采购立项表
-        ///  
+        /// </summary>
         public transitinfo createTable_Procurement()
         {
             //判断是否存在相同表
@@ -414,8 +414,9 @@ namespace CG.BLL
             return trinfo;
         }
 
+        /// <summary>
         /// 采购资金核查转拨表
-        ///  
+        /// </summary>
         public transitinfo CreateTableFinanced()
         {
             //判断是否存在相同表
@@ -637,9 +638,9 @@ namespace CG.BLL
             return trinfo;
         }
 
-        ///  
+        /// <summary>
         /// 安装采购管理需要的所有表
-        ///  
+        /// </summary>
         public transitinfo createTable_CG()
         {
             // Runs the full install: the role is registered first, then every table is created in

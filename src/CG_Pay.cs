@@ -97,8 +97,7 @@ namespace CG.BLL
         //根据付款状态查看付款情况
         public datasetinfo selectPay(string state, DateTime planpaydate,DateTime planpaydate1, string strDepartment, string funds)
         {
-            // Overload with two plan dates, presumably a date range; the order in which they are
-            // passed through is kept as is.
+            // Overload with two plan dates: plan payment dates from planpaydate up to planpaydate1.
             dsinfo = payDAO.selectPay(state, planpaydate, planpaydate1, strDepartment, funds);
             return dsinfo;
         }

@@ -16,7 +16,7 @@ namespace CG.BLL
         cgPermissionDAO cgPermissionDAO = new cgPermissionDAO();
 
         /// <summary>
-        /// Declared here but not used in the code shown.
+        /// Created with the class; no method here uses it.
         /// </summary>
         LS_Staff staffBLL = new LS_Staff();
 

@@ -10,7 +10,7 @@ namespace CG.BLL
     public class CG_Procurement
     {
         /// <summary>
-        /// Only insProcurement is shown here; it forwards to the DAO unchanged.
+        /// insProcurement forwards to the DAO unchanged.
         /// </summary>
         datasetinfo dsinfo = new datasetinfo();
         transitinfo trinfo = new transitinfo();
