@@ -38,19 +38,19 @@ namespace CG.BLL
         }
 
         //提取维修列表 state=返修
-        public datasetinfo selectMaintenance(string strManatger, string state)
+        public datasetinfo selectMaintenance(string strManager, string state)
         {           
             // Returns whatever the DAO yields; errors come back in dsinfo.strException rather than
             // as exceptions.
-            dsinfo = maintenanceDAO.selectMaintenance(strManatger, state);
+            dsinfo = maintenanceDAO.selectMaintenance(strManager, state);
             return dsinfo;
         }
 
         //提取维修列表 返修
-        public datasetinfo selectMaintenance(string strManatger, string state,DateTime strDate)
+        public datasetinfo selectMaintenance(string strManager, string state,DateTime strDate)
         {
             // Same query narrowed by a date.
-            dsinfo = maintenanceDAO.selectMaintenance(strManatger, state, strDate);          
+            dsinfo = maintenanceDAO.selectMaintenance(strManager, state, strDate);          
             return dsinfo;
         }
 

@@ -16,7 +16,7 @@ namespace CG.BLL
         /// </summary>
         datasetinfo dsinfo = new datasetinfo();
         transitinfo trinfo = new transitinfo();
-        CG_Categories cagegoriesBLL = new CG_Categories();
+        CG_Categories categoriesBLL = new CG_Categories();
         cg_contractDAO contractDAO = new cg_contractDAO();
         cg_bidlistDAO bidlistDAO = new cg_bidlistDAO();
         cg_checkDAO checkDAO = new cg_checkDAO();

@@ -30,18 +30,18 @@ namespace CG.BLL
             return trinfo;
         }
 
-        public datasetinfo selectPmlist(string strManatger, string strState)
+        public datasetinfo selectPmlist(string strManager, string strState)
         {
-            dsinfo = pmlistDAO.selectPmlist(strManatger, strState);
+            dsinfo = pmlistDAO.selectPmlist(strManager, strState);
             return dsinfo;
         }
 
         /// <summary>
         /// Filters by manager and state through a separate DAO query from selectPmlist.
         /// </summary>
-        public datasetinfo selectPmlist_state(string strManatger, string strState)
+        public datasetinfo selectPmlist_state(string strManager, string strState)
         {
-            dsinfo = pmlistDAO.selectPmlist_state(strManatger, strState);
+            dsinfo = pmlistDAO.selectPmlist_state(strManager, strState);
             return dsinfo;
         }
     }

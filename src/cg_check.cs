@@ -89,9 +89,9 @@ namespace CG.BLL
             return dsinfo;
         }
 
-        public datasetinfo selectCheck(string strIouid, string strRole, string strChecdid)
+        public datasetinfo selectCheck(string strIouid, string strRole, string strChecker)
         {
-            dsinfo = checkDAO.selectCheck(strIouid, strRole, strChecdid);
+            dsinfo = checkDAO.selectCheck(strIouid, strRole, strChecker);
             return dsinfo;
         }
         #endregion
