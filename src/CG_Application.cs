@@ -99,7 +99,7 @@ namespace CG.BLL
         /// <returns>结果集</returns>
         public datasetinfo selectapplicationMonth(string staffid)
         {
-            DateTime dtEnd = System.DateTime.Now;
+            DateTime dtEnd = DateTime.Now;
             // Rolling one-month window ending now, reusing the yearly query.
             DateTime dtStart = dtEnd.AddMonths(-1);
             dsinfo = applicationDAO.selectapplication_year(staffid, dtStart, dtEnd);
@@ -193,7 +193,7 @@ namespace CG.BLL
             DateTime dtEnd = dtStart.AddYears(1);
             // Months "0" means the whole year; any other value narrows to that month, e.g. Years
             // "2023", Months "3" gives 2023-03-01 up to 2023-04-01.
-            if (string.Equals(Months, "0", StringComparison.Ordinal) == false)
+            if (Months != "0")
             {
                 dtStart = Convert.ToDateTime(Years + "-" + Months + "-01");
                 dtEnd = dtStart.AddMonths(1);
@@ -207,7 +207,7 @@ namespace CG.BLL
         /// <returns>结果集</returns>
         public datasetinfo selectapplication(string checker)
         {
-            DateTime dtEnd = System.DateTime.Now;
+            DateTime dtEnd = DateTime.Now;
             // Default view covers the last ten months up to now with no staff or title filter.
             DateTime dtStart = dtEnd.AddMonths(-10);
             dsinfo = applicationDAO.selectapplication("", "", dtStart, dtEnd, checker);
@@ -236,7 +236,7 @@ namespace CG.BLL
             DateTime dtStart = Convert.ToDateTime(Years + "-01-01");
             DateTime dtEnd = dtStart.AddYears(1);
             // Same year-or-month rule as the query above: "0" keeps the full year.
-            if (string.Equals(Months, "0", StringComparison.Ordinal) == false)
+            if (Months != "0")
             {
                 dtStart = Convert.ToDateTime(Years + "-" + Months + "-01");
                 dtEnd = dtStart.AddMonths(1);
@@ -269,7 +269,6 @@ namespace CG.BLL
         /// <returns></returns>
         public string getState(string strIouid)
         {
-            string state = "";
             dsinfo = applicationDAO.selectapplication_appiouid(strIouid);
             if (dsinfo.strException == null)
             {
@@ -280,7 +279,7 @@ namespace CG.BLL
                     return dsinfo.ds.Tables[0].Rows[0]["state"].ToString();
                 }
             }
-            return state;
+            return "";
         }
         #endregion
 
@@ -362,7 +361,7 @@ namespace CG.BLL
             // When the applicant buys on their own, the request is closed at once: no contract,
             // maintenance or instalments, the pay flag becomes "other" and funding becomes regular
             // payment, overriding whatever the caller passed.
-            if (string.Equals(bid, "申请人自行采购", StringComparison.Ordinal) == true)
+            if (bid == "申请人自行采购")
             {
                 strState = "完成";
                 contract = "否";

@@ -1,7 +1,6 @@
 using LS.Model;
 using LS.DAL_SQL;
 using CG.DAL_SQL;
-using CG.BLL;
 
 namespace CG.BLL
 {

@@ -71,11 +71,11 @@ namespace CG.BLL
             if (textID.Length == 18)
             {
                 // Characters 3-12 hold the date; only a number from today continues the sequence.
-                if (string.Equals(textID.Substring(3, 10), DateTime.Now.ToString("yyyy-MM-dd"), StringComparison.Ordinal))
+                if (textID.Substring(3, 10) == DateTime.Now.ToString("yyyy-MM-dd"))
                 {
                     // The counter has four digits, so the day's last number is 9999 and an empty
                     // string is returned instead of wrapping.
-                    if (string.Equals(textID.Substring(14, 4), "9999", StringComparison.Ordinal))
+                    if (textID.Substring(14, 4) == "9999")
                     {
                         return "";
                     }

@@ -59,7 +59,7 @@ namespace CG.BLL
             // "所有" widens the range to all dates; any other value must be a parsable year.
             DateTime dtStart = Convert.ToDateTime("1900-1-1");
             DateTime dtEnd = Convert.ToDateTime("9999-12-31");
-            if (string.Equals(Years, "所有", StringComparison.Ordinal) == false)
+            if (Years != "所有")
             {
                 dtStart = Convert.ToDateTime(Years + "-01-01");
                 dtEnd = dtStart.AddYears(1);
@@ -74,7 +74,7 @@ namespace CG.BLL
         /// <returns>结果集</returns>
         public datasetinfo selectContractCheck(string checker)
         {
-            DateTime dtEnd = System.DateTime.Now;
+            DateTime dtEnd = DateTime.Now;
             // Last ten months up to now with no name or company filter.
             DateTime dtStart = dtEnd.AddMonths(-10);
             dsinfo = contractDAO.selectContract_check("", "", dtStart, dtEnd, checker);
@@ -93,7 +93,7 @@ namespace CG.BLL
         {
             DateTime dtStart = Convert.ToDateTime("1900-1-1");
             DateTime dtEnd = Convert.ToDateTime("9999-12-31");
-            if (string.Equals(Years, "所有", StringComparison.Ordinal) == false)
+            if (Years != "所有")
             {
                 dtStart = Convert.ToDateTime(Years + "-01-01");
                 dtEnd = dtStart.AddYears(1);
@@ -152,7 +152,7 @@ namespace CG.BLL
         {
             // Submitting for review ("待审核") first creates one pending approval per contract
             // approver for the department.
-            if (string.Equals(strState, "待审核", StringComparison.Ordinal))
+            if (strState == "待审核")
             {
                 //查询角色
                 dsinfo = cgPermissionDAO.selectPermission("合同", strDepartment);
@@ -215,7 +215,7 @@ namespace CG.BLL
                 string strManagername, string strState, string strConid, string strTitle)
         {
             // A finished signing moves the contract straight into project implementation.
-            if (string.Equals(strState, "完成", StringComparison.Ordinal))
+            if (strState == "完成")
             {
                 strState = "项目实施";
             }
@@ -227,7 +227,7 @@ namespace CG.BLL
                 return trinfo;
             }
             //插入项目表
-            if (string.Equals(strState, "项目实施", StringComparison.Ordinal))
+            if (strState == "项目实施")
             {
                 trinfo = pmlistDAO.insPmlist(strConid, strTitle, strState, strManager, strManagername);
             }
@@ -307,7 +307,7 @@ namespace CG.BLL
             }
 
             //如果审核不通过 删除审核表 更新采购合同表
-            if (string.Equals(strCheckdecided, "审核未通过", StringComparison.Ordinal))
+            if (strCheckdecided == "审核未通过")
             {
                 trinfo = contractDAO.updatecontract(strIouid, strCheckdecided);
                 if (trinfo.strException != null)
@@ -325,7 +325,7 @@ namespace CG.BLL
                 return trinfo;
             }
             //再重新查询 如果结束审核则迁移
-            if (string.Equals(dsinfo.ds.Tables[0].Rows[0]["checker"].ToString().Trim(), strChecker, StringComparison.Ordinal))
+            if (dsinfo.ds.Tables[0].Rows[0]["checker"].ToString().Trim() == strChecker)
             {
                 trinfo = contractDAO.updatecontract(strIouid, strCheckdecided);
             }
